@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum GameStatus { PAUSED, STARTED, ENDED }
