@@ -66,7 +66,7 @@ public class GUIShop : GUIObject
 
         // In play modes the shop offers continue, moved to x = 380; otherwise only the home
         // button.
-        if (gameUtil.gameMode == GameMode.CLASSIC ||
+        if (gameUtil.gameMode == GameMode.Classic ||
             gameUtil.gameMode == GameMode.VS ||
             gameUtil.gameMode == GameMode.ONLINE_COOP)
         {

@@ -115,7 +115,7 @@ public class GUIStartMenu : GUIObject
 	{
 		audioUtil.RefreshAudioButtonState(btnAudio);
 		
-		if ( Language.CurrentLanguage() == LanguageType.Chinese )
+		if ( Language.CurrentLanguage() == LanguageCode.ZH )
 		{
 			btnFacebook.Hide(true);
 			btnTwitter.Hide(true);

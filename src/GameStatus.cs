@@ -1,3 +1,3 @@
 using UnityEngine;
 
-public enum GameStatus { PAUSED, STARTED, ENDED }
+public enum GameStatus { PAUSED, STARTED, ENDED, Ready }

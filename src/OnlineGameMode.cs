@@ -3,5 +3,6 @@ using UnityEngine;
 public enum OnlineGameMode {
 	UNKNOWN,
 	COOP,
-	VS
+	VS,
+	RELAX
 }
