@@ -167,6 +167,7 @@ public class GUIGameClassicEnd : GUIObject
 
     private void SubmitBestScoreToLeaderBoard(int score)
     {
+        gameUtil.ReportScoreToLeaderboard(LeaderboardType.LOCAL_SCORE, score);
     }
 
     private void ClickBackToMainGUI()

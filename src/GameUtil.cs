@@ -837,5 +837,8 @@ public class GameUtil {
 	}
 	
 	public void TrackFlurryEvent(string eventName, string parameterName, string parameterValue) {
+		Dictionary<string, string> parameters = new Dictionary<string, string>();
+		parameters.Add(parameterName, parameterValue);
+		FlurryAgent.Instance.logEvent(eventName, parameters);
 	}
 }

@@ -158,10 +158,12 @@ public class MainController : MonoBehaviour {
 			} else {
 				gameUtil.countPlayedTimes = true;
 			}
+			SaveCoopLeaveTime();
 
 		} else {
 			InitializeThings();
 			animUtil.IsPlayingAnimation = false;
+			CheckCoopLeaveTime();
 		}
 	}
 	

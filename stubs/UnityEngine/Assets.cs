@@ -61,6 +61,7 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		public AudioClip clip;
+		AudioClip playingClip;
 		bool playing;
 
 		public bool isPlaying
@@ -70,8 +71,10 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (!playing || playingClip != clip)
+				Console.WriteLine("Audio plays: " + (clip != null ? clip.name : gameObject.name));
 			playing = true;
-			Console.WriteLine("Audio plays: " + (clip != null ? clip.name : gameObject.name));
+			playingClip = clip;
 		}
 
 		public void Pause()

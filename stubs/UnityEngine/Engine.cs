@@ -39,10 +39,7 @@ namespace UnityEngine
 		/// <summary>Forgets the scene, the scenes and the time, and reads the settings again.</summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			tickers.Clear();
+			Unload();
 			scenes.Clear();
 			pendingScene = null;
 			loading = false;
@@ -67,12 +64,7 @@ namespace UnityEngine
 		/// <summary>Creates all of the scene's objects, then wakes and enables the active ones.</summary>
 		public static void LoadScene(string name)
 		{
-			foreach (GameObject go in objects.ToArray())
-				SetActive(new List<GameObject> { go }, false);
-			objects.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			tickers.Clear();
+			Unload();
 
 			loading = true;
 			scenes[name]();
@@ -82,6 +74,16 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in Behaviours(go))
 					Enable(b);
 			}
+		}
+
+		static void Unload()
+		{
+			foreach (GameObject go in objects.ToArray())
+				SetActive(new List<GameObject> { go }, false);
+			objects.Clear();
+			invokes.Clear();
+			coroutines.Clear();
+			tickers.Clear();
 		}
 
 		internal static void RequestScene(string name)

@@ -57,7 +57,12 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			T c = new T();
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
 			Engine.ComponentAdded(c);
@@ -85,6 +90,11 @@ namespace UnityEngine
 					return (T)c;
 			}
 			return null;
+		}
+
+		public T[] GetComponents<T>() where T : Component
+		{
+			return components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray();
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component
