@@ -74,6 +74,8 @@ public static class MainScene
 		}
 		// The news tab lies on the start menu, so it is shown again with every showing of the menu.
 		named["DialogNews"].transform.parent = named["GUIStartMenu"].transform;
+		// It rests slid down (y -640 on a phone), only its tab showing; DialogNews moves it from there.
+		named["DialogNews"].transform.localPosition = new Vector3(0f, -640f, 0f);
 
 		GameObject differences = Make("Differences", null);
 		named["Differences"] = differences;
@@ -94,6 +96,10 @@ public static class MainScene
 
 		foreach (GameObject go in new List<GameObject>(Engine.Objects))
 			Fill(go);
+		// The VS end screen's players stand left and right, under the win and lose labels.
+		GUIGameVSEnd vsEnd = named["GUIGameVSEnd"].GetComponent<GUIGameVSEnd>();
+		vsEnd.player1.transform.localPosition = new Vector3(-300f, 0f, 0f);
+		vsEnd.player2.transform.localPosition = new Vector3(300f, 0f, 0f);
 		// The round number and the win and lose labels lie on the round board.
 		foreach (GameObject go in new[] { controller.txtRoundNum.gameObject, controller.imgWinText, controller.imgLossText })
 			go.transform.parent = controller.dialogRoundInfo.transform;

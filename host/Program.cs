@@ -86,7 +86,13 @@ public class Program
 				foreach (GameObject go in Engine.Objects)
 				{
 					if (go.name == words[1] && go.transform.parent == null)
-						go.SetActiveRecursively(true);
+					{
+						// Opened as the menu's buttons open a page: the page shown, the menu hidden.
+						GameUtil.GetInstance().GoToPage(go);
+						GameObject menu = GameObject.Find("GUIStartMenu");
+						if (menu != null && menu != go)
+							menu.SetActiveRecursively(false);
+					}
 				}
 				break;
 			case "pause":

@@ -60,6 +60,7 @@ public class GameCenterController : MonoBehaviour {
 	private void matchFound (string playerId, string alias) {
 		multiplayerUtil.isQuitInReadyPage = false;
 		multiplayerUtil.isMeDisconnected = false;
+		multiplayerUtil.me.isHost = false;
 		
 		multiplayerUtil.players = new List<Player>();
 		multiplayerUtil.players.Add(multiplayerUtil.me);
@@ -78,8 +79,10 @@ public class GameCenterController : MonoBehaviour {
 	private void playerDisconnected (string playerId) {
 		// Only a match still in play is left; after the end screen the match is over anyway.
 		if (multiplayerUtil.isOnlineMultiplayer) {
-			if (onlineReadyGUI.gameObject.active) {
+			// Before the game, on the waiting or the ready screen, the opponent has quit.
+			if (onlineWaitingGUI.gameObject.active || onlineReadyGUI.gameObject.active) {
 				multiplayerUtil.isQuitInReadyPage = true;
+				onlineWaitingGUI.gameObject.SetActiveRecursively(false);
 				onlineReadyGUI.gameObject.SetActiveRecursively(false);
 			} else {
 				gameUtil.PauseGame();

@@ -39,7 +39,7 @@ public sealed class GameHarness : IDisposable
 	/// <summary>A new start of the app on the same prefs file.</summary>
 	public void Start()
 	{
-		foreach (string name in new[] { "SCREEN_WIDTH", "SCREEN_HEIGHT", "SCREEN_DPI", "GAMECENTER_PLAYER_ID", "GAMECENTER_PLAYER_ALIAS", "GAMECENTER_PLAYER_PHOTO" })
+		foreach (string name in new[] { "SCREEN_WIDTH", "SCREEN_HEIGHT", "SCREEN_DPI", "GAMECENTER_PLAYER_ID", "GAMECENTER_PLAYER_ALIAS", "GAMECENTER_PLAYER_PHOTO", "HTTP_PROXY" })
 			Environment.SetEnvironmentVariable(name, null);
 		foreach (KeyValuePair<string, string> kv in settings)
 			Environment.SetEnvironmentVariable(kv.Key, kv.Value);

@@ -10,9 +10,9 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-
 		public readonly string url;
+		// Read at each request: .NET's own proxy setting is read once a process.
+		readonly string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
 		readonly Task task;
 		byte[] bytes;
 		string failure;
@@ -32,6 +32,7 @@ namespace UnityEngine
 					bytes = File.ReadAllBytes(url.Substring("file://".Length));
 					return;
 				}
+				using (HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new System.Net.WebProxy(proxy) }) { Timeout = TimeSpan.FromSeconds(10) })
 				using (HttpResponseMessage response = await client.GetAsync(url))
 				{
 					if (!response.IsSuccessStatusCode)
