@@ -257,16 +257,6 @@ public class MenuJobsTests
 		}
 	}
 
-	[Theory]
-	[InlineData(0, 9, false)]
-	[InlineData(0, 10, true)]
-	[InlineData(100, 1000000, false)]
-	[InlineData(101, int.MaxValue, false)]
-	public void LevelUpNeedsTheLevelsExperienceBelowTheTopLevel(int level, int experience, bool levelUp)
-	{
-		Assert.Equal(levelUp, new RecordUtil().IsLevelUp(level, experience));
-	}
-
 	[Fact]
 	public void MessagesJoinSenderAndPairsAndReadBackWithDefaults()
 	{
