@@ -33,8 +33,6 @@ namespace UnityEngine
 					continue;
 				if (parts[1] == "int")
 					values[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
-				else if (parts[1] == "float")
-					values[parts[0]] = float.Parse(parts[2], CultureInfo.InvariantCulture);
 				else
 					values[parts[0]] = parts[2];
 			}
@@ -45,7 +43,7 @@ namespace UnityEngine
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> kv in values)
 			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
+				string type = kv.Value is int ? "int" : "string";
 				lines.Add(kv.Key + "\t" + type + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
 			}
 			File.WriteAllLines(FilePath, lines);
@@ -67,17 +65,6 @@ namespace UnityEngine
 			values[key] = value;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object v;
-			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			values[key] = value;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			object v;
@@ -87,11 +74,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			values[key] = value ?? string.Empty;
-		}
-
-		public static void DeleteAll()
-		{
-			values.Clear();
 		}
 	}
 }

@@ -29,11 +29,6 @@ namespace UnityEngine
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
 		public override string ToString()
 		{
 			return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")";
@@ -68,11 +63,6 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-
-		public static Color Lerp(Color from, Color to, float t)
-		{
-			return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
-		}
 	}
 
 	public static class Mathf
@@ -94,11 +84,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (float)rng.NextDouble() * (max - min);
-		}
-
-		public static void InitState(int seed)
-		{
-			rng = new System.Random(seed);
 		}
 	}
 
@@ -131,12 +116,9 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public Vector2 position;
-		public TouchPhase phase;
 	}
 
 	/// <summary>host/ sets the pointer, the touches and the keys held this frame.</summary>
@@ -213,7 +195,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer }
+	public enum RuntimePlatform { Android }
 
 	public static class Application
 	{
