@@ -157,12 +157,15 @@ public class Program
 		}
 	}
 
-	/// <summary>The texts shown beneath: on active objects whose parents are all active.</summary>
+	/// <summary>The texts and game pictures shown beneath: on active objects whose parents are all active.</summary>
 	void ShowTexts(Transform t)
 	{
 		SpriteText text = t.GetComponent<SpriteText>();
 		if (text != null && !text.IsHidden() && text.Text.Length > 0)
 			output.WriteLine("  " + text.name + " = " + text.Text.Replace("\n", "\\n"));
+		SimpleSprite picture = t.GetComponent<SimpleSprite>();
+		if (picture != null && picture.renderer.material.mainTexture != null && picture.renderer.material.mainTexture.name.StartsWith("_images/"))
+			output.WriteLine("  " + picture.name + " shows " + picture.renderer.material.mainTexture.name);
 		for (int i = 0; i < t.childCount; i++)
 		{
 			if (t.GetChild(i).gameObject.active)

@@ -86,8 +86,7 @@ public class AudioUtil
 	
 	public void ClickAudioButton(UIStateToggleBtn btnAudio)
 	{
-		// The sound is toggled before the flag is flipped, so the click sound plays only when
-		// turning audio on.
+		// The click sound plays only when turning audio on, once the flag says it is on.
 		if(isAudioOn)
 		{
 			bgAudio.Pause();
@@ -98,10 +97,11 @@ public class AudioUtil
 			bgAudio.Play();
 			if(!bgMusic.isPlaying)
 				bgMusic.Play();
-			PlayButtonClickedSound();
 		}
 		
 		isAudioOn = !isAudioOn;
+		if(isAudioOn)
+			PlayButtonClickedSound();
 		RefreshAudioButtonState(btnAudio);
 	}
 	

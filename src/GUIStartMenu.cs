@@ -261,7 +261,7 @@ public class GUIStartMenu : GUIObject
 	
 	void GoToAboutUs()
 	{
-		if ( ! animUtil.IsPlayingAnimation )
+		if ( CanClickButton() )
 		{
 			audioUtil.PlayButtonClickedSound();
 			gameUtil.GoToPage(guiAboutUs, GameMode.AboutUs);

@@ -195,9 +195,8 @@ public class MainController : MonoBehaviour {
 		if (!lastLeaveTime.Equals(string.Empty)) {
 			
 			DateTime lastLeaveDateTime = DateTime.Parse(lastLeaveTime);
-			// Only the day of year is compared, so leaving on Dec 31 and returning on Jan 1 gives
-			// a negative difference.
-			float dayDiff = DateTime.Now.DayOfYear - lastLeaveDateTime.DayOfYear;
+			// The calendar dates are compared, so leaving on Dec 31 and returning on Jan 1 is one day.
+			float dayDiff = (DateTime.Now.Date - lastLeaveDateTime.Date).Days;
 			// A negative difference takes 3 of each item away instead of granting any.
 			if (dayDiff < 0) {
 				recordUtil.TipsItemCount -= 3;
@@ -226,9 +225,8 @@ public class MainController : MonoBehaviour {
 					}
 				}
 				
-				// This test runs after the counts were raised, so the popup is skipped once both
-				// counts have reached 10.
-				if (recordUtil.ClockItemCount < 10 || recordUtil.TipsItemCount < 10) {
+				// The popup shows whenever either count was raised.
+				if (bonusTipAmount > 0 || bonusClockAmount > 0) {
 					animUtil.ShowPopUpBoardAnim(dialogDailyBonus, 0);
 				}
 			}

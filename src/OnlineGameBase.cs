@@ -224,7 +224,7 @@ public class OnlineGameBase : MonoBehaviour {
 			
 			if (curRoundIndex != nextRoundId || next != nextImageId) {
 				if (!multiplayerUtil.me.isHost) {
-					gameUtil.UseHostRoundData(curRoundIndex, next);
+					gameUtil.UseHostRoundData(nextRoundId, nextImageId);
 				}
 			}
 			

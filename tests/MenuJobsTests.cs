@@ -78,14 +78,18 @@ public class MenuJobsTests
 	{
 		using (GameHarness game = new GameHarness())
 		{
-			Assert.Contains("Audio paused: _Audio/bg_menu", game.Run("send GUIStartMenu AudioOnOff"));
+			string switched = game.Run("send GUIStartMenu AudioOnOff");
+			Assert.Contains("Audio paused: _Audio/bg_menu", switched);
+			Assert.DoesNotContain("Sound:", switched);
 			Assert.Equal(1, ButtonState(game, game.Get<GUIStartMenu>()));
 			string played = game.Run("send GUIStartMenu StartClassicGame", "wait 3", "key escape", "wait 1");
 			Assert.DoesNotContain("Sound:", played);
 			Assert.DoesNotContain("Audio plays", played);
 			Assert.Equal(1, ButtonState(game, game.Get<GUIGamePause>()));
 
-			Assert.Contains("Audio plays", game.Run("send GUIGamePause AudioOnOff"));
+			switched = game.Run("send GUIGamePause AudioOnOff");
+			Assert.Contains("Audio plays", switched);
+			Assert.Contains("Sound: _Audio/ButtonClick", switched);
 			Assert.Equal(0, ButtonState(game, game.Get<GUIGamePause>()));
 			Assert.Contains("Sound: _Audio/TimesUp", game.Run("send GUIGamePause ClickContinueGame", "wait 95"));
 			Assert.Contains("Audio paused", game.Run("send GUIGameClassicEnd AudioOnOff"));

@@ -25,13 +25,6 @@ public class OfflineJobsTests
 			"LAST_LEAVE_TIME\tstring\t" + left.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) };
 	}
 
-	/// <summary>The bonus compares days of the year: on Jan 1 no day of the year is earlier, on
-	/// Dec 31 none is later.</summary>
-	static bool DayOfYearRuleReachable()
-	{
-		return DateTime.Now.DayOfYear > 1 && DateTime.Now.AddDays(1).Year == DateTime.Now.Year;
-	}
-
 	/// <summary>A classic game, its first round running.</summary>
 	static GameHarness Classic(params string[] prefs)
 	{
@@ -66,8 +59,6 @@ public class OfflineJobsTests
 	[Fact]
 	public void ReturningNextDayGivesTheBonusAndTheMenuWaitsForContinue()
 	{
-		if (!DayOfYearRuleReachable())
-			return;
 		using (GameHarness game = GameHarness.WithPrefs(Prefs(5, 8, DateTime.Now.AddDays(-1))))
 		{
 			string shown = game.Run("wait 1", "show");
@@ -75,27 +66,29 @@ public class OfflineJobsTests
 			Assert.Contains("  txtClock = +2", shown);
 			Assert.Equal(8, Records.TipsItemCount);
 			Assert.Equal(10, Records.ClockItemCount);
-			game.Run("send GUIStartMenu StartClassicGame", "send GUIStartMenu GoTOShop");
+			game.Run("send GUIStartMenu StartClassicGame", "send GUIStartMenu GoTOShop", "send GUIStartMenu GoToAboutUs");
 			Assert.False(game.Active("GUIGameClassic"));
 			Assert.False(game.Active("GUIShop"));
-			game.Run("send DialogDailyBonus BtnContinueClicked", "send GUIStartMenu StartClassicGame");
+			Assert.False(game.Active("GUIAboutUs"));
+			game.Run("send DialogDailyBonus BtnContinueClicked", "send GUIStartMenu GoToAboutUs");
 			Assert.False(game.Active("DialogDailyBonus"));
-			Assert.True(game.Active("GUIGameClassic"));
+			Assert.True(game.Active("GUIAboutUs"));
 		}
 	}
 
 	/// <summary>MainController.SetDailyBonus: under 10 gains 3, near 10 is raised to 10, at 10 or
-	/// more nothing; a leave day later in the year than today takes 3 of each.</summary>
+	/// more nothing, the dialog showing whenever a bonus was given; the days between the calendar
+	/// dates count, and a leave time later than today takes 3 of each.</summary>
 	[Theory]
-	[InlineData(5, 2, false, 8, 5, true)]
-	[InlineData(8, 5, false, 10, 8, true)]
-	[InlineData(10, 15, false, 10, 15, false)]
-	[InlineData(5, 5, true, 2, 2, false)]
-	public void DailyBonusBranches(int tips, int clocks, bool earlierDayOfYear, int tipsAfter, int clocksAfter, bool dialog)
+	[InlineData(8, 5, -1, 10, 8, true)]
+	[InlineData(9, 9, -1, 10, 10, true)]
+	[InlineData(10, 15, -1, 10, 15, false)]
+	[InlineData(5, 5, 0, 8, 8, true)]
+	[InlineData(5, 5, 1, 2, 2, false)]
+	public void DailyBonusBranches(int tips, int clocks, int leftInDays, int tipsAfter, int clocksAfter, bool dialog)
 	{
-		if (!DayOfYearRuleReachable())
-			return;
-		DateTime left = earlierDayOfYear ? new DateTime(DateTime.Now.Year - 1, 12, 31) : DateTime.Now.AddDays(-1);
+		// 0 stands for Dec 31 of last year.
+		DateTime left = leftInDays == 0 ? new DateTime(DateTime.Now.Year - 1, 12, 31) : DateTime.Now.AddDays(leftInDays);
 		using (GameHarness game = GameHarness.WithPrefs(Prefs(tips, clocks, left)))
 		{
 			Assert.Equal(tipsAfter, Records.TipsItemCount);

@@ -323,7 +323,7 @@ public class OnlineJobsTests
 	}
 
 	[Fact]
-	public void AHigherDrawOfTheOpponentMakesItHostAndItsImagesArePlayed()
+	public void AHigherDrawOfTheOpponentMakesItHostAndItsImagesAndRoundsArePlayed()
 	{
 		using (GameHarness game = SignedIn())
 		{
@@ -334,6 +334,10 @@ public class OnlineJobsTests
 			Assert.True(game.Active("GUIOnlineWaiting"));
 			game.Run("send GUIOnlineWaiting ImageListReceived " + Msg("image_list", "7,3,5"), "send GUIOnlineReady PlayerReadyReceived p2", "send GUIOnlineReady BtnReadyClicked");
 			Assert.Equal("_images/7", game.Get<GUIOnlineGameCoop>().imgLeft.renderer.material.mainTexture.name);
+			for (int i = 0; i < 5; i++)
+				game.Run("send GUIOnlineGameCoop MarkerRequestReceived " + Msg("click_time", 5, "marker_tag", i));
+			game.Run("wait 2", "send GUIOnlineGameCoop ChangeRoundRequest " + Msg("round_id", 1, "image_id", 42, "i_won", true), "wait 3");
+			Assert.Equal("_images/42", game.Get<GUIOnlineGameCoop>().imgLeft.renderer.material.mainTexture.name);
 		}
 	}
 
