@@ -164,8 +164,9 @@ public class Program
 		if (text != null && !text.IsHidden() && text.Text.Length > 0)
 			output.WriteLine("  " + text.name + " = " + text.Text.Replace("\n", "\\n"));
 		SimpleSprite picture = t.GetComponent<SimpleSprite>();
-		if (picture != null && picture.renderer.material.mainTexture != null && picture.renderer.material.mainTexture.name.StartsWith("_images/"))
-			output.WriteLine("  " + picture.name + " shows " + picture.renderer.material.mainTexture.name);
+		Texture shown = picture == null ? null : picture.renderer.material.mainTexture;
+		if (shown != null && shown.name.StartsWith("_images/"))
+			output.WriteLine("  " + picture.name + " shows " + shown.name);
 		for (int i = 0; i < t.childCount; i++)
 		{
 			if (t.GetChild(i).gameObject.active)
