@@ -164,7 +164,7 @@ public class DialogNews : MonoBehaviour
 		yield return www;
 		
 		// On a failed download the current texture is kept.
-		if ( www != null && www.texture != null )
+		if ( www != null && www.error == null && www.texture != null )
 		{
 			imgContent.renderer.material.mainTexture = www.texture;
 		}

@@ -177,6 +177,7 @@ public class GUIGameVS : IGameBase
 
             this.animUtil.ShowItemAnim(lockBorder, this.imgRight.transform.localPosition);
             GUIGameVS.player2WrongClick = true;
+            this.CancelInvoke("ResetPlayerTwoStatus");
 
             // Unlock after 3 seconds
             this.Invoke("ResetPlayerTwoLock", lockTime);
@@ -192,6 +193,7 @@ public class GUIGameVS : IGameBase
 
             this.animUtil.ShowItemAnim(lockBorder, this.imgLeft.transform.localPosition);
             GUIGameVS.player1WrongClick = true;
+            this.CancelInvoke("ResetPlayerOneStatus");
 
             // Unlock after 3 seconds
             this.Invoke("ResetPlayerOneLock", lockTime);

@@ -23,10 +23,9 @@ public class GUIOnlineGameVS : OnlineGameBase
 	
 	private void OnEnable(){
 		gameUtil.InitGameReferences(imgLeft,imgRight,imgStar,null);
-		// Calling an iterator method without StartCoroutine runs none of its body, so this line
-		// does not reset anything. The reset happens through the assignments and the coroutine
-		// started in PlayerWrongClick.
-		ResetPlayerStatus();
+		// A lock left from the last game is cleared before the round board is gone: hiding the
+		// screen stopped its reset coroutine.
+		StartCoroutine(ResetPlayerStatus());
 		gameUtil.player1WinCount = 0;
 		gameUtil.player2WinCount = 0;
 		gameUtil.InitGame();

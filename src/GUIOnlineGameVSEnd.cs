@@ -56,7 +56,7 @@ public class GUIOnlineGameVSEnd : GUIObject
 	
 	/// <summary>
 	/// Online mode is switched off at once, and the quit happens 2 seconds later, giving final
-	/// messages time to be delivered.
+	/// messages time to be delivered; leaving the screen sooner stops this, so its buttons quit.
 	/// </summary>
 	IEnumerator DelayEndGame() {
 		multiplayerUtil.isOnlineMultiplayer = false;
@@ -73,10 +73,12 @@ public class GUIOnlineGameVSEnd : GUIObject
 	
 	private void ClickBackToMainGUI(){
 		animUtil.objPopUpBoard = gameObject;
+		multiplayerUtil.QuitOnline();
 		gameUtil.BackToMainGUI();
 	}
 	
 	private void ClickReplayGame(){
+        multiplayerUtil.QuitOnline();
         audioUtil.PlayButtonClickedSound();
         audioUtil.PlayMainMenuBGMusic();
 		gameUtil.HideMarkers();

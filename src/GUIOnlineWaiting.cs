@@ -157,7 +157,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 			opponentDrawnNum = omMsg.GetInteger("drawn_num", -1);
 			
 			// If this side has not drawn yet, it draws now so the other side gets a number to
-			// compare with.
+			// compare with, then compares its own number in the same way.
 			if (myDrawnNum > -1)
 			{
 				// Only the host marks the images as decided at this point. The other side waits
@@ -183,6 +183,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 			else
 			{
 				DrawANumber();
+				DrawNumberReceived(data);
 			}
 		}
 	}

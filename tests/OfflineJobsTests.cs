@@ -312,7 +312,7 @@ public class OfflineJobsTests
 			game.Run("send GUIStartMenu StartVSGame", "wait 22");
 			Assert.True(vs.btnLockPlayer1.active);
 			Assert.True(vs.btnLockPlayer2.active);
-			game.Run("send GUIGameVS PlayerOneLockClick", "send MarkerRight0 MarkerClicked");
+			game.Run("mouse 1100 300", "send GUIGameVS PlayerWrongClick", "send GUIGameVS PlayerOneLockClick", "wait 1.5", "send MarkerRight0 MarkerClicked");
 			Assert.False(main.objMarkersRight[0].IsTouched);
 			Assert.False(vs.btnLockPlayer1.active);
 			game.Run("wait 3", "send MarkerRight0 MarkerClicked", "send MarkerLeft1 MarkerClicked");

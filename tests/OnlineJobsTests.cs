@@ -105,6 +105,17 @@ public class OnlineJobsTests
 	}
 
 	[Fact]
+	public void ADrawOfTheOpponentBeforeOursIsAnsweredThenCompared()
+	{
+		using (GameHarness game = SignedIn())
+		{
+			Open(game, "Coop");
+			string sent = game.Run("send GUIOnlineWaiting DrawNumberReceived " + Msg("drawn_num", 0));
+			Assert.Matches("to peers: GUIOnlineWaiting DrawNumberReceived p1-`#drawn_num-`#\\d+\nto peers: GUIOnlineWaiting ImageListReceived ", sent);
+		}
+	}
+
+	[Fact]
 	public void ClosingTheMatchmakerGoesBackToTheTypeSelection()
 	{
 		using (GameHarness game = SignedIn())
@@ -219,7 +230,7 @@ public class OnlineJobsTests
 			VSRound(game, true);
 			game.Run("wait 3");
 			Assert.False(game.Active("GUIOnlineGameVSEnd"));
-			string printed = VSRound(game, true) + game.Run("wait 3");
+			string printed = VSRound(game, true) + game.Run("wait 1.5");
 			GUIOnlineGameVSEnd end = game.Get<GUIOnlineGameVSEnd>();
 			Assert.True(game.Active("GUIOnlineGameVSEnd"));
 			Assert.False(game.Active("GUIOnlineGameVS"));
@@ -227,7 +238,8 @@ public class OnlineJobsTests
 			Assert.False(end.imgLose.active);
 			Assert.Contains("Score reported: findthedifference2.win_rounds 1", printed);
 			Assert.Equal(new[] { 1, 0, 5 }, new[] { PlayerPrefs.GetInt(PrefName.ONLINE_VS_WIN_COUNT), PlayerPrefs.GetInt(PrefName.ONLINE_VS_LOSS_COUNT), PlayerPrefs.GetInt(PrefName.ONLINE_EXPERIENCE) });
-			Assert.Contains("Matchmaker shown for group 2", game.Run("send GUIOnlineGameVSEnd ClickReplayGame", "wait 1"));
+			Assert.DoesNotContain("Disconnected from the match", printed);
+			Assert.Matches("Disconnected from the match\n(.*\n)*Matchmaker shown for group 2", game.Run("send GUIOnlineGameVSEnd ClickReplayGame", "wait 1"));
 			Assert.True(game.Active("GUIOnlineWaiting"));
 			Assert.False(game.Active("GUIOnlineGameVSEnd"));
 		}
