@@ -54,13 +54,13 @@ public class APIUtil
 
 			if (jsonString != null && !jsonString.Equals(string.Empty))
 			{
-				Hashtable htJason = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
+				Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
 			
-				if (htJason != null)
+				if (htJson != null)
 				{
 				    // A JSON reply with no "region" key gives null, which is then stored in prefs
 				    // as is.
-				    string region = (string)htJason["region"];
+				    string region = (string)htJson["region"];
 				
 					//save
 					PlayerPrefs.SetString("REGION", region);
@@ -100,19 +100,19 @@ public class APIUtil
 
 				if (jsonString != null && !jsonString.Equals(string.Empty))
 				{
-					Hashtable htJason = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
+					Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
 				
-					if (htJason != null)
+					if (htJson != null)
 					{
-						if (htJason.ContainsKey("path"))
-					    	newsImagePath = (string)htJason["path"];
+						if (htJson.ContainsKey("path"))
+					    	newsImagePath = (string)htJson["path"];
 						
-						if (htJason.ContainsKey("link"))
-					    	newsImageLink = (string)htJason["link"];
+						if (htJson.ContainsKey("link"))
+					    	newsImageLink = (string)htJson["link"];
 						
 						// The cast expects a JSON boolean. Any other type for "new" throws.
-						if (htJason.ContainsKey("new"))
-							hasNewVersion = (bool)htJason["new"];
+						if (htJson.ContainsKey("new"))
+							hasNewVersion = (bool)htJson["new"];
 					    
 						if (hasNewVersion && mainController != null)
 							mainController.ShowNewVersionFoundDialog();

@@ -15,7 +15,7 @@ public class GUIGameVS : IGameBase
     /// These flags are static, so all instances share them; while one is true that player's wrong
     /// taps show no mark.
     /// </summary>
-    public static bool player = false;
+    public static bool player1Found = false;
     public static bool player1WrongClick;
     public static bool player2WrongClick;
 

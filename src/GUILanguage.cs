@@ -62,7 +62,7 @@ public class GUILanguage : GUIObject
     private void DoSwitchLanguage(LanguageCode langCode)
     {
         Language.SwitchLanguage(langCode);
-        GUIUtil.GetInstance().SwtichLanguage();
+        GUIUtil.GetInstance().SwitchLanguage();
         // Runs OnEnable again so the pending language change is applied to this screen at once.
         OnEnable();
     }

@@ -26,7 +26,7 @@ public class GUIObject : MonoBehaviour
     {
         if (this.changedLanguage)
         {
-            SwtichLanguage();
+            SwitchLanguage();
         }
     }
 
@@ -43,7 +43,7 @@ public class GUIObject : MonoBehaviour
         changedLanguage = true;
     }
 
-    protected virtual void SwtichLanguage()
+    protected virtual void SwitchLanguage()
     {
         // Cleared first so the update runs once per change.
         changedLanguage = false;

@@ -127,7 +127,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 	public void PlayerInfoReceivedConfirmation(string data)
 	{
 		multiplayerUtil.roundTripTime = multiplayerUtil.GetTimeNow() - dataSentTime;
-		multiplayerUtil.hasRoundTriptimeReceived = true;
+		multiplayerUtil.hasRoundTripTimeReceived = true;
 		
 		IsReadyToGo();
 	}

@@ -40,7 +40,7 @@ public class GUIUtil
 	/// <summary>
 	/// Tells every registered GUI object to refresh its text after a language change.
 	/// </summary>
-	public void SwtichLanguage()
+	public void SwitchLanguage()
 	{
 		if (guiObjects != null && guiObjects.Count > 0)
 		{

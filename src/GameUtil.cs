@@ -355,16 +355,14 @@ public class GameUtil {
 		int[] _rndArr = ShuffleDifferencesID();
 		
 		int arrID;
-		int _posX, _posY, _width, _height;
+		int _width, _height;
 		for ( int i=0 ; i<differencesToFind ; i++ ) {
 			//ramdonly choose some differences from 8 defined in Array
 			arrID = _rndArr[i];
 			
-			// Columns arrID*4 to arrID*4+3 hold x, y, width and height of that difference, so
-			// _posX and _posY end up as the size passed to SetSize and MoveTo below, not as a
-			// position.
-			_posX = differencesInfo[imgID, arrID*4+2];//width
-			_posY = differencesInfo[imgID, arrID*4+3];//height
+			// Columns arrID*4 to arrID*4+3 hold x, y, width and height of that difference.
+			_width = differencesInfo[imgID, arrID*4+2];
+			_height = differencesInfo[imgID, arrID*4+3];
 			
 			imgDifferences[i].renderer.material.mainTexture = UnityEngine.Resources.Load("_images/" + imgID + "_" + arrID) as UnityEngine.Texture;
 			
@@ -377,12 +375,12 @@ public class GameUtil {
 				imgDifferences[i].transform.localPosition = new UnityEngine.Vector3(differencesInfo[imgID, arrID*4] - 223, 264 - differencesInfo[imgID, arrID*4 + 1], imgDifferences[i].transform.localPosition.z);
 			}
 			
-			imgDifferences[i].SetSize( _posX, _posY );
+			imgDifferences[i].SetSize( _width, _height );
 			imgDifferences[i].Hide(false);
 			
 			//reset markers' pos
-			objMarkersRight[i].MoveTo(imgDifferences[i].transform.position, _posX, _posY, i);
-			objMarkersLeft[i].MoveTo(imgDifferences[i].transform.position, _posX, _posY, i);
+			objMarkersRight[i].MoveTo(imgDifferences[i].transform.position, _width, _height, i);
+			objMarkersLeft[i].MoveTo(imgDifferences[i].transform.position, _width, _height, i);
 		}
 		
 		//refresh time bar

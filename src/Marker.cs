@@ -108,14 +108,14 @@ public class Marker : MonoBehaviour {
 					// 2. A side that is locked after a wrong click ignores taps.
 					if (IsLeftSide && !GUIGameVS.player1WrongClick) {
 						audioUtil.PlaySoundEffect(SoundEffectType.CorrectMark);
-						GUIGameVS.player = true;
+						GUIGameVS.player1Found = true;
 						MatchMarker();
-						gameUtil.AddVSBingoTime(GUIGameVS.player);
+						gameUtil.AddVSBingoTime(GUIGameVS.player1Found);
 					} else if (!IsLeftSide && !GUIGameVS.player2WrongClick){
 						audioUtil.PlaySoundEffect(SoundEffectType.CorrectMark);
-						GUIGameVS.player = false;
+						GUIGameVS.player1Found = false;
 						MatchMarker();
-						gameUtil.AddVSBingoTime(GUIGameVS.player);
+						gameUtil.AddVSBingoTime(GUIGameVS.player1Found);
 					}
 					break;
 				case GameMode.ONLINE_VS:
@@ -178,7 +178,7 @@ public class Marker : MonoBehaviour {
 	public void ShowMarker (bool needConfirmation) {
 		
 		if (gameUtil.gameMode == GameMode.VS) {
-			if (GUIGameVS.player) {
+			if (GUIGameVS.player1Found) {
 				this.imgMarker.renderer.material.mainTexture = gameUtil.player1Marker;
 			} else {
 				this.imgMarker.renderer.material.mainTexture = gameUtil.player2Marker;

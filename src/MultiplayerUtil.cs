@@ -17,7 +17,7 @@ public class MultiplayerUtil {
 	public bool hasOpponentNameLoaded;
 	public bool hasOpponentInfoReceived;
 	public bool hasImagesDecided;
-	public bool hasRoundTriptimeReceived;
+	public bool hasRoundTripTimeReceived;
 	public bool isQuitInReadyPage;
 	
 	// Me disconnected to the match server
@@ -45,7 +45,7 @@ public class MultiplayerUtil {
 		hasOpponentNameLoaded = false;
 		hasOpponentInfoReceived = false;
 		hasImagesDecided = false;
-		hasRoundTriptimeReceived = false;
+		hasRoundTripTimeReceived = false;
 	}
 	
 	public string MyPlayerId {
@@ -122,7 +122,7 @@ public class MultiplayerUtil {
 	}
 
 	public bool HasDataLoaded() {
-		if (hasOpponentNameLoaded && hasOpponentInfoReceived && hasImagesDecided && hasRoundTriptimeReceived)
+		if (hasOpponentNameLoaded && hasOpponentInfoReceived && hasImagesDecided && hasRoundTripTimeReceived)
 			return true;
 		return false;
 	}

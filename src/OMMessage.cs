@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 /// </summary>
 public class OMMessage
 {
-	private const string ItemSeperator = "-`#";
+	private const string ItemSeparator = "-`#";
 	
 	public string sender;
 	private Dictionary<string, string> content;
@@ -96,7 +96,7 @@ public class OMMessage
 				foreach (KeyValuePair<string, string> keyValue in this.content) {
 		    		// The pairs come out in dictionary enumeration order; parsing does not depend
 		    		// on that order.
-		    		sb.Append(ItemSeperator + keyValue.Key + ItemSeperator + keyValue.Value);
+		    		sb.Append(ItemSeparator + keyValue.Key + ItemSeparator + keyValue.Value);
 		  		}
 				return sb.ToString ();
 			}
@@ -114,7 +114,7 @@ public class OMMessage
 		if (strMessage != null && !strMessage.Equals(string.Empty)) {
 			// Regex.Split treats the separator as a pattern; "-`#" has no special characters in
 			// it.
-			string[] components = Regex.Split(strMessage, ItemSeperator);
+			string[] components = Regex.Split(strMessage, ItemSeparator);
 			if (components != null && components.Length > 0) {
 				OMMessage om = new OMMessage (components[0]);
 				if (components.Length > 2) {
