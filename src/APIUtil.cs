@@ -54,7 +54,7 @@ public class APIUtil
 
 			if (jsonString != null && !jsonString.Equals(string.Empty))
 			{
-				Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
+				Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString);
 			
 				if (htJson != null)
 				{
@@ -81,8 +81,7 @@ public class APIUtil
 		newsImagePath = string.Empty;
 		newsImageLink = string.Empty;
 		
-		string deviceType = string.Empty;
-		deviceType = "A";
+		string deviceType = "A";
 		
 		string region = PlayerPrefs.GetString("REGION", string.Empty);
 		
@@ -100,7 +99,7 @@ public class APIUtil
 
 				if (jsonString != null && !jsonString.Equals(string.Empty))
 				{
-					Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString) as Hashtable;
+					Hashtable htJson = MiniJsonExtensions.hashtableFromJson(jsonString);
 				
 					if (htJson != null)
 					{

@@ -16,20 +16,15 @@ public class DialogNewVersionFound : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		string message = Language.Get("new_version_found");
-		txtMessage.Text = message;
+		txtMessage.Text = Language.Get("new_version_found");
 	}
 	
 	void BtnYesClicked()
 	{
 		audioUtil.PlayButtonClickedSound();
 		
-		string url = string.Empty;
-		
 		// The market scheme opens the Play Store app directly.
-		url = "market://details?id=com.quatevio.battlefindthedifference2";
-		
-		Application.OpenURL(url);
+		Application.OpenURL("market://details?id=com.quatevio.battlefindthedifference2");
 		
 		gameObject.SetActiveRecursively(false);
 	}

@@ -41,11 +41,7 @@ public class DialogRateNow : MonoBehaviour
 		// The rated flag is saved before leaving for the store.
 		PrefsUtil.SetBool("HAS_RATED", true);
 		
-		string url = string.Empty;
-		
-		url = "market://details?id=com.quatevio.battlefindthedifference2";
-		
-		Application.OpenURL(url);
+		Application.OpenURL("market://details?id=com.quatevio.battlefindthedifference2");
 		
 		gameObject.SetActiveRecursively(false);
 	}

@@ -280,7 +280,7 @@ public class GameUtil {
 	public void ShuffleImages() {
 		int tmpID;
 		for ( int i=0 ; i<localImageList.Count ; i++ ) {
-			tmpID = (int)localImageList[i];
+			tmpID = localImageList[i];
 			int swapPos = UnityEngine.Random.Range(0, localImageList.Count);
 			localImageList[i] = localImageList[swapPos];
 			localImageList[swapPos] = tmpID;
@@ -294,7 +294,7 @@ public class GameUtil {
 	public void ShuffleImagesForOnlineMode() {
 		int tmpID;
 		for ( int i=0 ; i<onlineImageList.Count ; i++ ) {
-			tmpID = (int)onlineImageList[i];
+			tmpID = onlineImageList[i];
 			int swapPos = UnityEngine.Random.Range(0, onlineImageList.Count);
 			onlineImageList[i] = onlineImageList[swapPos];
 			onlineImageList[swapPos] = tmpID;
@@ -336,14 +336,14 @@ public class GameUtil {
 		int imgID = 0;
 		if (gameMode == GameMode.VS || gameMode == GameMode.Classic) {
 			// Local modes need currentRound below localImageList.Count.
-			imgID = (int)localImageList[currentRound];
+			imgID = localImageList[currentRound];
 		} else {
 			// Past the end of the online list the last image is reused, so the list must hold at
 			// least one id.
 			if (currentRound < onlineImageList.Count) {
-				imgID = (int)onlineImageList[currentRound];
+				imgID = onlineImageList[currentRound];
 			} else {
-				imgID = (int)onlineImageList[onlineImageList.Count-1];
+				imgID = onlineImageList[onlineImageList.Count-1];
 			}
 		}
 		
@@ -770,7 +770,7 @@ public class GameUtil {
 	/// </summary>
 	public int GetNextRoundImageId() {
 		if (currentRound < onlineImageList.Count) {
-			return (int)onlineImageList[currentRound];
+			return onlineImageList[currentRound];
 		}
 		
 		return -1;

@@ -81,9 +81,8 @@ public class OnlineGameBase : MonoBehaviour {
 	private bool TryGetMarkerIndex(string tag, out int index) {
 		if (!int.TryParse(tag, out index))
 			return false;
-		ICollection left = gameUtil.objMarkersLeft as ICollection;
-		ICollection right = gameUtil.objMarkersRight as ICollection;
-		return left != null && right != null && index >= 0 && index < left.Count && index < right.Count;
+		return gameUtil.objMarkersLeft != null && gameUtil.objMarkersRight != null && index >= 0
+			&& index < gameUtil.objMarkersLeft.Length && index < gameUtil.objMarkersRight.Length;
 	}
 	
 	private void CompareMarkerTime(Marker marker1, Marker marker2, double opponentClickedTime) {
