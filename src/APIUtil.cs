@@ -63,7 +63,7 @@ public class APIUtil
 				    string region = (string)htJson["region"];
 				
 					//save
-					PlayerPrefs.SetString("REGION", region);
+					PlayerPrefs.SetString(PrefName.REGION, region);
 						
 					if(mainController != null)
 						mainController.StartGetInfoAPI();
@@ -83,7 +83,7 @@ public class APIUtil
 		
 		string deviceType = "A";
 		
-		string region = PlayerPrefs.GetString("REGION", string.Empty);
+		string region = PlayerPrefs.GetString(PrefName.REGION, string.Empty);
 		
 		if (!region.Equals(string.Empty))
 		{

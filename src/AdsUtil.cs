@@ -32,7 +32,7 @@ public class AdsUtil
 	{
 		hasBannerAdsInited = false;
 		
-		displayAds = PrefsUtil.GetBool("DISPLAY_ADS", true);
+		displayAds = PrefsUtil.GetBool(PrefName.DISPLAY_ADS, true);
 		
 		int screenWidth = Screen.width;
 		int screenHeight = Screen.height;
@@ -123,7 +123,7 @@ public class AdsUtil
 	public void PurchasedRemoveAds()
 	{
 		hasBannerAdsInited = false;
-		PrefsUtil.SetBool("DISPLAY_ADS", false);
+		PrefsUtil.SetBool(PrefName.DISPLAY_ADS, false);
 		DestroyBannerAds();
 	}
 	

@@ -31,7 +31,7 @@ public class AudioUtil
 		bgMusic = mc.GetComponent("AudioSource") as AudioSource;
 		mainMenuMusic = bgMusic.clip;
 		
-		isAudioOn = PrefsUtil.GetBool("PLAY_SOUND", true);
+		isAudioOn = PrefsUtil.GetBool(PrefName.PLAY_SOUND, true);
 		soundEffects = new AudioClip[soundTotal];
 	}
 	
@@ -178,6 +178,6 @@ public class AudioUtil
 	/// </summary>
 	public void SaveAudioState()
 	{
-		PrefsUtil.SetBool("PLAY_SOUND", isAudioOn);
+		PrefsUtil.SetBool(PrefName.PLAY_SOUND, isAudioOn);
 	}
 }

@@ -58,7 +58,7 @@ public class DialogNews : MonoBehaviour
 		
 		// The dialog shows on every third enable. Enables 1 and 2 store counts 1 and 2, and the
 		// third reaches 3, shows the dialog and resets the count to 0.
-		int counter = PlayerPrefs.GetInt("NEWS_COUNTER", 0);
+		int counter = PlayerPrefs.GetInt(PrefName.NEWS_COUNTER, 0);
 		counter++;
 		
 		if ( counter > 2 )
@@ -67,7 +67,7 @@ public class DialogNews : MonoBehaviour
 			shouldShow = true;
 		}
 		
-		PlayerPrefs.SetInt("NEWS_COUNTER", counter);
+		PlayerPrefs.SetInt(PrefName.NEWS_COUNTER, counter);
 		
 		return shouldShow;
 	}
@@ -143,7 +143,7 @@ public class DialogNews : MonoBehaviour
 		}
 		
 		// A manual opening also resets the auto-show count.
-		PlayerPrefs.SetInt("NEWS_COUNTER", 0);
+		PlayerPrefs.SetInt(PrefName.NEWS_COUNTER, 0);
 	}
 	
 	private bool GotRemoteContent()

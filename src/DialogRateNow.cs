@@ -26,7 +26,7 @@ public class DialogRateNow : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		int times = PlayerPrefs.GetInt("PLAYED_TIMES", 0);
+		int times = PlayerPrefs.GetInt(PrefName.PLAYED_TIMES, 0);
 		string message = Language.Get("comment");
 		message = message.Replace("\\n", "\n\n");
 		// "#" becomes the stored play count, so with 5 plays "# games" reads "5 games".
@@ -39,7 +39,7 @@ public class DialogRateNow : MonoBehaviour
 		audioUtil.PlayButtonClickedSound();
 		
 		// The rated flag is saved before leaving for the store.
-		PrefsUtil.SetBool("HAS_RATED", true);
+		PrefsUtil.SetBool(PrefName.HAS_RATED, true);
 		
 		Application.OpenURL("market://details?id=com.quatevio.battlefindthedifference2");
 		

@@ -204,7 +204,7 @@ public class GUIOnlineGameCoop : OnlineGameBase
     /// </summary>
     protected override void RequestEndGame() {
 		OMMessage message = new OMMessage(multiplayerUtil.MyPlayerId);
-		message.AddInteger("score", gameUtil.GetCurrentScore());
+		message.AddInteger(ServerConstants.SCORE, gameUtil.GetCurrentScore());
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(multiplayerUtil.GetMessageTarget(), "EndGameRequestReceived", message.ToString(), true);
         if (isReadyToEnd) {
             GoToEndPage();
@@ -216,7 +216,7 @@ public class GUIOnlineGameCoop : OnlineGameBase
 	public void EndGameRequestReceived(string data) {
 		OMMessage message = OMMessage.GetMessageObject(data);
 		if (message != null) {
-			int partnerScore = message.GetInteger("score", 0);
+			int partnerScore = message.GetInteger(ServerConstants.SCORE, 0);
 			// Co-op keeps the higher of the two scores, so both players end up with the same final
 			// score.
 			if (partnerScore > gameUtil.GetCurrentScore()) {

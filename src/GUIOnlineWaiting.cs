@@ -44,13 +44,13 @@ public class GUIOnlineWaiting : MonoBehaviour
 	public void TellOthersMyInfo()
 	{
 		OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-		omMsg.AddInteger("game_mode", (int)multiplayerUtil.gameMode);
+		omMsg.AddInteger(ServerConstants.GAME_MODE, (int)multiplayerUtil.gameMode);
 		
 		//send your info to others
 		Player player = multiplayerUtil.me;
-		omMsg.AddInteger("level", player.onlineLevel);
-		omMsg.AddInteger("win_count", player.onlineVSWinCount);
-		omMsg.AddInteger("loss_count", player.onlineVSLossCount);	
+		omMsg.AddInteger(ServerConstants.LEVEL, player.onlineLevel);
+		omMsg.AddInteger(ServerConstants.WIN_COUNT, player.onlineVSWinCount);
+		omMsg.AddInteger(ServerConstants.LOSS_COUNT, player.onlineVSLossCount);	
 		
 		dataSentTime = multiplayerUtil.GetTimeNow();
 		
@@ -72,7 +72,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 			multiplayerUtil.hasOpponentInfoReceived = true;
 			
 			string senderId = omMsg.sender;
-			OnlineGameMode _gameMode = (OnlineGameMode) omMsg.GetInteger("game_mode");
+			OnlineGameMode _gameMode = (OnlineGameMode) omMsg.GetInteger(ServerConstants.GAME_MODE);
 			
 			//Reads player information to get oppoent's level for choosing images
 			if (multiplayerUtil.players != null)
@@ -82,9 +82,9 @@ public class GUIOnlineWaiting : MonoBehaviour
 					//find the right opponent
 					if (opponent.ID.Equals(senderId))
 					{
-						opponent.onlineLevel = omMsg.GetInteger("level");
-						opponent.onlineVSWinCount = omMsg.GetInteger("win_count");
-						opponent.onlineVSLossCount = omMsg.GetInteger("loss_count");
+						opponent.onlineLevel = omMsg.GetInteger(ServerConstants.LEVEL);
+						opponent.onlineVSWinCount = omMsg.GetInteger(ServerConstants.WIN_COUNT);
+						opponent.onlineVSLossCount = omMsg.GetInteger(ServerConstants.LOSS_COUNT);
 					}	
 				}
 			}
@@ -142,7 +142,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 		opponentDrawnNum = -1;
 		
 		OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-		omMsg.AddInteger("drawn_num", myDrawnNum);
+		omMsg.AddInteger(ServerConstants.DRAWN_NUM, myDrawnNum);
 		
 		//sends to all peers in same session using reliable transport.
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(gameObjectName, "DrawNumberReceived", omMsg.ToString(), true);
@@ -154,7 +154,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 		if (omMsg != null)
 		{
 			// A message with no drawn_num reads as -1, so any real draw of 0 or more beats it.
-			opponentDrawnNum = omMsg.GetInteger("drawn_num", -1);
+			opponentDrawnNum = omMsg.GetInteger(ServerConstants.DRAWN_NUM, -1);
 			
 			// If this side has not drawn yet, it draws now so the other side gets a number to
 			// compare with, then compares its own number in the same way.
@@ -200,7 +200,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 		}
 			
 		OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-		omMsg.AddString("image_list", shuffledImgListStr);
+		omMsg.AddString(ServerConstants.IMAGE_LIST, shuffledImgListStr);
 		
 		//sends to all peers in same session using reliable transport.
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(gameObjectName, "ImageListReceived", omMsg.ToString(), true);
@@ -211,7 +211,7 @@ public class GUIOnlineWaiting : MonoBehaviour
 		OMMessage omMsg = OMMessage.GetMessageObject(data);
 		if (omMsg != null)
 		{
-			string shuffledImgListStr = omMsg.GetString("image_list");
+			string shuffledImgListStr = omMsg.GetString(ServerConstants.IMAGE_LIST);
 			gameUtil.SetOnlineImageList(shuffledImgListStr);
 			multiplayerUtil.hasImagesDecided = true;
 			

@@ -9,9 +9,9 @@ public class GameUtil {
 	/// </summary>
 	public int imageCount = 101;
 	/// <summary>
-	/// ChangeRound shows this many differences, while AddBingoTime and HasFinishedRound compare
-	/// against the literal 5, so both must stay equal. It may not exceed the eight candidates per
-	/// image or the lengths of imgDifferences, the marker arrays and imgStarArr.
+	/// ChangeRound shows this many differences, and AddBingoTime and HasFinishedRound end a round at
+	/// this many finds. It may not exceed the eight candidates per image or the lengths of
+	/// imgDifferences, the marker arrays and imgStarArr.
 	/// </summary>
 	private const int differencesToFind = 5;
 	private static GameUtil instance;
@@ -448,14 +448,14 @@ public class GameUtil {
 	/// </summary>
 	public bool AddBingoTime() {
 		bool retIsFinished = false;
-		if (differencesFoundNum < 5) {
+		if (differencesFoundNum < differencesToFind) {
 			imgStarArr[differencesFoundNum].renderer.material.mainTexture = starOpen;
 		}
 		
 		currentScore += CountScore();
 		
 		differencesFoundNum++;
-		if (differencesFoundNum == 5) {
+		if (differencesFoundNum == differencesToFind) {
 			retIsFinished = true;
 			
 			//pause the game
@@ -590,7 +590,7 @@ public class GameUtil {
 				return true;
 			}
 		}
-		return differencesFoundNum >= 5;
+		return differencesFoundNum >= differencesToFind;
 	}
 	
 	public void HideDifferences() {

@@ -141,15 +141,15 @@ public class MultiplayerUtil {
 	}
 
 	public void IHavePaused() {
-		PrefsUtil.SetBool("HAS_PAUSED_RECENTLY", true);
+		PrefsUtil.SetBool(PrefName.HAS_PAUSED_RECENTLY, true);
 	}
 
 	public void ResetPauseGameStatus() {
-		PrefsUtil.SetBool("HAS_PAUSED_RECENTLY", false);
+		PrefsUtil.SetBool(PrefName.HAS_PAUSED_RECENTLY, false);
 	}
 
 	public bool IHavePausedGameRecently() {
-		return PrefsUtil.GetBool("HAS_PAUSED_RECENTLY", false);
+		return PrefsUtil.GetBool(PrefName.HAS_PAUSED_RECENTLY, false);
 	}
 
 	public void QuitOnline() {

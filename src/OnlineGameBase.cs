@@ -54,8 +54,8 @@ public class OnlineGameBase : MonoBehaviour {
 	public void MarkerRequestReceived(string data) {
 		OMMessage msg = OMMessage.GetMessageObject(data);
 		if (msg != null) {
-			string clickedTimeStr = msg.GetString("click_time", string.Empty);
-			string tag = msg.GetString("marker_tag", string.Empty);
+			string clickedTimeStr = msg.GetString(ServerConstants.CLICK_TIME, string.Empty);
+			string tag = msg.GetString(ServerConstants.MARKER_TAG, string.Empty);
 			int index;
 			if (!tag.Equals(string.Empty) && !clickedTimeStr.Equals(string.Empty) && TryGetMarkerIndex(tag, out index)) {
 				Marker marker1, marker2;
@@ -105,14 +105,14 @@ public class OnlineGameBase : MonoBehaviour {
 	private void MarkerConfirmIsOpponentsRequest(string markerTag) {
 		AddBingoTimes(false);
 		OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-		omMsg.AddString("marker_tag", markerTag);
+		omMsg.AddString(ServerConstants.MARKER_TAG, markerTag);
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(
 				multiplayerUtil.GetMessageTarget(), "MarkerConfirmationReceived", omMsg.ToString(), true);
 	}
 	
 	private void MarkerRejectOpponentsRequest(string markerTag) {
 		OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-		omMsg.AddString("marker_tag", markerTag);
+		omMsg.AddString(ServerConstants.MARKER_TAG, markerTag);
 		GameCenterMultiplayerBinding.sendMessageToAllPeers(
 				multiplayerUtil.GetMessageTarget(), "MarkerRejectionReceived", omMsg.ToString(), true);
 	}
@@ -120,7 +120,7 @@ public class OnlineGameBase : MonoBehaviour {
 	public void MarkerConfirmationReceived(string data) {
 		OMMessage msg = OMMessage.GetMessageObject(data);
 		if (msg != null) {
-			string tag = msg.GetString("marker_tag", string.Empty);
+			string tag = msg.GetString(ServerConstants.MARKER_TAG, string.Empty);
 			int index;
 			if (!tag.Equals(string.Empty) && TryGetMarkerIndex(tag, out index)) {
 				Marker marker1, marker2;
@@ -145,7 +145,7 @@ public class OnlineGameBase : MonoBehaviour {
 	public void MarkerRejectionReceived(string data) {
 		OMMessage msg = OMMessage.GetMessageObject(data);
 		if (msg != null) {
-			string tag = msg.GetString("marker_tag", string.Empty);
+			string tag = msg.GetString(ServerConstants.MARKER_TAG, string.Empty);
 			int index;
 			if (!tag.Equals(string.Empty) && TryGetMarkerIndex(tag, out index)) {
 				Marker marker1, marker2;
@@ -179,9 +179,9 @@ public class OnlineGameBase : MonoBehaviour {
 			int newNextImageId = gameUtil.GetNextRoundImageId();
 			if (newNextImageId > -1) {
 				OMMessage omMsg = new OMMessage(multiplayerUtil.MyPlayerId);
-				omMsg.AddInteger("round_id", gameUtil.GetCurrentRound());
-				omMsg.AddInteger("image_id", newNextImageId);
-				omMsg.AddBoolean("i_won", isMeWon);
+				omMsg.AddInteger(ServerConstants.ROUND_ID, gameUtil.GetCurrentRound());
+				omMsg.AddInteger(ServerConstants.IMAGE_ID, newNextImageId);
+				omMsg.AddBoolean(ServerConstants.I_WON, isMeWon);
 				
 				GameCenterMultiplayerBinding.sendMessageToAllPeers(
 					multiplayerUtil.GetMessageTarget(), 
@@ -204,8 +204,8 @@ public class OnlineGameBase : MonoBehaviour {
 	public void ChangeRoundRequest(string data) {
 		OMMessage msg = OMMessage.GetMessageObject(data);
 		if (msg != null) {
-			nextRoundId = msg.GetInteger("round_id", -1);
-			nextImageId = msg.GetInteger("image_id", -1);
+			nextRoundId = msg.GetInteger(ServerConstants.ROUND_ID, -1);
+			nextImageId = msg.GetInteger(ServerConstants.IMAGE_ID, -1);
 			
 			if (gameUtil.HasFinishedRound() && nextRoundId > -1 && nextImageId > -1) {
 				GoToNextRound();

@@ -37,26 +37,26 @@ public class RecordUtil {
 	}
 
 	public void InitGameRecord() {
-		if (!PlayerPrefs.HasKey("ITEM_TIP_AMOUNT"))
+		if (!PlayerPrefs.HasKey(PrefName.ITEM_TIP_AMOUNT))
 			TipsItemCount = 20;
 		else
-			tipsItemCount = PlayerPrefs.GetInt("ITEM_TIP_AMOUNT", 20);
+			tipsItemCount = PlayerPrefs.GetInt(PrefName.ITEM_TIP_AMOUNT, 20);
 
-		if (!PlayerPrefs.HasKey("ITEM_CLOCK_AMOUNT"))
+		if (!PlayerPrefs.HasKey(PrefName.ITEM_CLOCK_AMOUNT))
 			ClockItemCount = 20;
 		else
-			clockItemCount = PlayerPrefs.GetInt("ITEM_CLOCK_AMOUNT", 20);
+			clockItemCount = PlayerPrefs.GetInt(PrefName.ITEM_CLOCK_AMOUNT, 20);
 
 		for (int i = 0; i < 3; i++)
-			bestScore[i] = PlayerPrefs.GetInt("BEST_SCORE" + i, 0);
+			bestScore[i] = PlayerPrefs.GetInt(PrefName.BEST_SCORE + i, 0);
 		
-		onlineCoopBestScore = PlayerPrefs.GetInt("ONLINE_COOP_BEST_SCORE", 0);
+		onlineCoopBestScore = PlayerPrefs.GetInt(PrefName.ONLINE_COOP_BEST_SCORE, 0);
 	}
 
 	public void SaveGameRecord() {
-		PlayerPrefs.SetString("LAST_LEAVE_TIME", System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
+		PlayerPrefs.SetString(PrefName.LAST_LEAVE_TIME, System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
 		for (int i = 0; i < bestScore.Length; i++) {
-			PlayerPrefs.SetInt("BEST_SCORE" + i.ToString(), bestScore[i]);
+			PlayerPrefs.SetInt(PrefName.BEST_SCORE + i.ToString(), bestScore[i]);
 		}
 		
 		AudioUtil.GetInstance().SaveAudioState();
@@ -84,7 +84,7 @@ public class RecordUtil {
 		get { return tipsItemCount; }
 		set { 
 			tipsItemCount = value; 
-			PlayerPrefs.SetInt("ITEM_TIP_AMOUNT", tipsItemCount);
+			PlayerPrefs.SetInt(PrefName.ITEM_TIP_AMOUNT, tipsItemCount);
 		}
 	}
 	
@@ -92,7 +92,7 @@ public class RecordUtil {
 		get { return clockItemCount; }
 		set { 
 			clockItemCount = value;
-			PlayerPrefs.SetInt("ITEM_CLOCK_AMOUNT", clockItemCount);
+			PlayerPrefs.SetInt(PrefName.ITEM_CLOCK_AMOUNT, clockItemCount);
 		}
 	}
 	
@@ -102,7 +102,7 @@ public class RecordUtil {
 	}
 	
 	public void SaveOnlineCoopBestScore(int bestScore) {
-		PlayerPrefs.SetInt("ONLINE_COOP_BEST_SCORE", bestScore);
+		PlayerPrefs.SetInt(PrefName.ONLINE_COOP_BEST_SCORE, bestScore);
 		GameUtil.GetInstance().ReportScoreToLeaderboard(LeaderboardType.ONLINE_SCORE, bestScore);
 	}
 	
@@ -113,11 +113,11 @@ public class RecordUtil {
 	}
 	
 	public void AddPlayedTimes() {
-		int playedTimes = PlayerPrefs.GetInt("PLAYED_TIMES", 0);
+		int playedTimes = PlayerPrefs.GetInt(PrefName.PLAYED_TIMES, 0);
 		playedTimes++;
-		PlayerPrefs.SetInt("PLAYED_TIMES", playedTimes);
+		PlayerPrefs.SetInt(PrefName.PLAYED_TIMES, playedTimes);
 		
-		bool hasRated = PrefsUtil.GetBool("HAS_RATED", false);
+		bool hasRated = PrefsUtil.GetBool(PrefName.HAS_RATED, false);
 		if (!hasRated && playedTimes > 0 && playedTimes % 6 == 0) {
 			needDisplayRateNowDialog = true;
 		} else {
@@ -126,7 +126,7 @@ public class RecordUtil {
 	}
 	
 	public void PurchasedRemoveAds() {
-		PrefsUtil.SetBool("LIMIT_ONLINE_MP", false);
+		PrefsUtil.SetBool(PrefName.LIMIT_ONLINE_MP, false);
 		AdsUtil.GetInstance().PurchasedRemoveAds();
 	}
 }
